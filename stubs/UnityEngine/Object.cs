@@ -46,7 +46,7 @@ namespace UnityEngine
 			components.Add(transform);
 			Engine.objects.Add(this);
 		}
-		internal bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
+		public bool activeInHierarchy => activeSelf && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
 		public void SetActive(bool value) => activeSelf = value;
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();

@@ -35,6 +35,7 @@ public class Splash_fade : MonoBehaviour
 		{
 			//Display the loading text to show the player the scene is loading.
 			GameObject.Find("Canvas/Loading").GetComponent<Text>().enabled = true;
+			DontDestroyOnLoad(GameObject.Find("Canvas/Loading"));
 			
 			//Load the menu.
 			Application.LoadLevel("Menu");
