@@ -41,7 +41,6 @@ public static class Scenes
 		MenuControl menu = disk.AddComponent<MenuControl>();
 		menu.levels = Make("Menu Disk/Levels");
 		menu.maxLevels = 50;
-		menu.starMat = new Material();
 		menu.level = Engine.Prefab("Level");
 		menu.level.AddComponent<SpriteRenderer>().color = new Color(.5f, .5f, .5f, 1);
 		menu.level.AddComponent<LevelControl>();

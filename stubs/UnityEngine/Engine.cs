@@ -233,7 +233,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum TouchPhase { Began, Moved, Ended }
+	public enum TouchPhase { Began, Ended }
 
 	public struct Touch
 	{
