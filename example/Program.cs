@@ -77,21 +77,14 @@ public static class Commands
 		foreach (IEndDragHandler h in g.GetComponents<IEndDragHandler>()) h.OnEndDrag(data);
 	}
 
+	// Active or not, the place, and a text, colour or value where the object has one.
 	static void Show(string path) {
 		GameObject g = Engine.Find(path);
-		if (!g) {
-			Console.WriteLine(path + ": none");
-			return;
-		}
-		string state = path + ": " + (g.activeInHierarchy ? "active" : "inactive") + " at " + g.transform.position;
-		Text text = g.GetComponent<Text>();
-		Image image = g.GetComponent<Image>();
-		SpriteRenderer sprite = g.GetComponent<SpriteRenderer>();
-		Slider slider = g.GetComponent<Slider>();
-		if (text) state += ", text \"" + text.text + "\"" + (text.enabled ? "" : " (hidden)");
-		if (image) state += ", colour " + image.color + (image.enabled ? "" : " (hidden)");
-		if (sprite) state += ", colour " + sprite.color + (sprite.enabled ? "" : " (hidden)");
-		if (slider) state += ", value " + slider.value;
+		string state = path + ": " + (!g ? "none" : (g.activeInHierarchy ? "active" : "inactive") + " at " + g.transform.position);
+		foreach (Behaviour b in g ? g.GetComponents<Behaviour>() : new Behaviour[0])
+			foreach (string name in new[] { "text", "color", "value" })
+				if (b.GetType().GetField(name)?.GetValue(b) is object value)
+					state += ", " + name + " " + value + (b.enabled ? "" : " (hidden)");
 		Console.WriteLine(state);
 	}
 }

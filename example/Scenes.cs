@@ -12,33 +12,31 @@ public static class Scenes
 		Engine.Scene("Game", 2, Game);
 	}
 
-	// A new object at a path whose parent is already made.
+	// A new object at a path, its parents made where they are missing.
 	static GameObject Make(string path) {
 		int slash = path.LastIndexOf('/');
+		if (slash < 0) return new GameObject(path);
+		GameObject parent = Engine.Find(path.Substring(0, slash)) ?? Make(path.Substring(0, slash));
 		GameObject g = new GameObject(path.Substring(slash + 1));
-		if (slash > 0) g.transform.SetParent(Engine.Find(path.Substring(0, slash)).transform);
+		g.transform.SetParent(parent.transform);
 		return g;
 	}
 
-	static Text MakeText(string path) => Make(path).AddComponent<Text>();
+	static T Make<T>(string path) where T : Component, new() => Make(path).AddComponent<T>();
 
 	static void Splash() {
-		Make("Canvas");
-		GameObject splash = Make("Canvas/Splash");
-		splash.AddComponent<Image>().color = new Color(0, 0, 0, 1);
-		Splash_fade fade = splash.AddComponent<Splash_fade>();
+		Make<Image>("Canvas/Splash").color = new Color(0, 0, 0, 1);
+		Splash_fade fade = Engine.Find("Canvas/Splash").AddComponent<Splash_fade>();
 		fade.fade = true;
 		fade.fadeTime = 1;
 		fade.waitTime = 1.5f;
-		GameObject loading = Make("Canvas/Loading");
-		loading.AddComponent<Text>().enabled = false;
-		loading.AddComponent<Loading>();
+		Make<Text>("Canvas/Loading").enabled = false;
+		Engine.Find("Canvas/Loading").AddComponent<Loading>();
 	}
 
 	static void Menu() {
-		GameObject disk = Make("Menu Disk");
-		disk.AddComponent<AudioSource>().length = .5f;
-		MenuControl menu = disk.AddComponent<MenuControl>();
+		Make<AudioSource>("Menu Disk").length = .5f;
+		MenuControl menu = Engine.Find("Menu Disk").AddComponent<MenuControl>();
 		menu.levels = Make("Menu Disk/Levels");
 		menu.maxLevels = 50;
 		menu.level = Engine.Prefab("Level");
@@ -49,13 +47,11 @@ public static class Scenes
 		music.loop = music.playOnAwake = true;
 		menu.music.AddComponent<MusicControl>();
 
-		Make("Canvas");
 		Make("Canvas/Quit");
 		Make("Canvas/Leaderboards");
-		MakeText("Canvas/Selected");
-		Make("Canvas/Music").AddComponent<Image>();
+		Make<Text>("Canvas/Selected");
+		Make<Image>("Canvas/Music");
 
-		Make("Stars");
 		menu.star = Make("Stars/Star");
 		menu.star.AddComponent<Rigidbody2D>();
 		menu.star.AddComponent<ParticleSystem>();
@@ -63,38 +59,27 @@ public static class Scenes
 		star.speed = 300;
 		star.spawnRate = .5f;
 
-		Make("Playing").AddComponent<selectedLevel>();
+		Make<selectedLevel>("Playing");
 	}
 
 	static void Game() {
-		GameObject camera = Make("Main Camera");
-		camera.tag = "MainCamera";
-		camera.transform.position = new Vector3(0, 0, -10);
-		camera.AddComponent<Camera>();
+		Make<Camera>("Main Camera").gameObject.tag = "MainCamera";
+		Engine.Find("Main Camera").transform.position = new Vector3(0, 0, -10);
 
-		Make("Canvas");
-		Image panel = Make("Canvas/Panel").AddComponent<Image>();
+		Image panel = Make<Image>("Canvas/Panel");
 		panel.enabled = false;
 		panel.color = Color.clear;
-		GameObject dead = Make("Canvas/Dead");
-		dead.AddComponent<RectTransform>();
-		MakeText("Canvas/Dead/Message");
-		MakeText("Canvas/Dead/Tip");
-		dead.SetActive(false);
-		GameObject paused = Make("Canvas/Paused");
-		MakeText("Canvas/Paused/Level");
-		paused.SetActive(false);
-		GameObject gameUI = Make("Canvas/GameUI");
-		Make("Canvas/GameUI/Play");
+		Make<RectTransform>("Canvas/Dead");
+		Make<Text>("Canvas/Dead/Message");
+		Make<Text>("Canvas/Dead/Tip");
+		Make<Text>("Canvas/Paused/Level");
 		Sprite play = new Sprite { name = "play" };
-		Make("Canvas/GameUI/Play/Icon").AddComponent<Image>().sprite = play;
+		Make<Image>("Canvas/GameUI/Play/Icon").sprite = play;
 		Make("Canvas/GameUI/Pause");
-		Make("Canvas/GameUI/Speed").AddComponent<Slider>();
-		GameObject complete = Make("Canvas/Complete");
-		MakeText("Canvas/Complete/Message");
+		Make<Slider>("Canvas/GameUI/Speed");
+		Make<Text>("Canvas/Complete/Message");
 		Make("Canvas/Complete/Next");
-		Make("Canvas/Complete/Gold").AddComponent<Image>().enabled = false;
-		complete.SetActive(false);
+		Make<Image>("Canvas/Complete/Gold").enabled = false;
 
 		// The Player comes before Levels, so that the Submit that ends the tutorial does not also launch.
 		GameObject player = Make("Player");
@@ -107,17 +92,16 @@ public static class Scenes
 		PlayerControl control = player.AddComponent<PlayerControl>();
 		control.accel = 3;
 		control.launched = false; // the ship waits at its start, ready to launch
-		control.pausedMenu = paused;
-		control.deadMenu = dead;
-		control.gameUI = gameUI;
+		control.pausedMenu = Engine.Find("Canvas/Paused");
+		control.deadMenu = Engine.Find("Canvas/Dead");
+		control.gameUI = Engine.Find("Canvas/GameUI");
 		control.play = play;
 		control.restart = new Sprite { name = "restart" };
 		control.gold = new Sprite { name = "gold" };
-		control.tips = new List<string> { "Drag planets before you launch.", "Black holes pull hard.", "Nebulae slow you down." };
-		GameObject flame = Make("Player/Flame");
-		flame.transform.localPosition = new Vector3(0, -.4f, 0);
-		flame.AddComponent<SpriteRenderer>().enabled = false;
-		flame.AddComponent<FlameControl>().burnOut = 1;
+		control.tips = new List<string> { "Drag planets before you launch.", "Black holes pull hard." };
+		Make<SpriteRenderer>("Player/Flame").enabled = false;
+		Engine.Find("Player/Flame").transform.localPosition = new Vector3(0, -.4f, 0);
+		Engine.Find("Player/Flame").AddComponent<FlameControl>().burnOut = 1;
 
 		GameObject wormhole = Make("Wormhole");
 		wormhole.tag = "Finish";
@@ -127,9 +111,8 @@ public static class Scenes
 		wormhole.AddComponent<ParticleSystem>();
 		Make("Planets");
 
-		GameObject levels = Make("Levels");
+		LevelManager manager = Make<LevelManager>("Levels");
 		Make("Levels/Filter").transform.position = 100 * Vector3.right;
-		LevelManager manager = levels.AddComponent<LevelManager>();
 		GameObject explosion = Engine.Prefab("Explosion");
 		AudioSource boom = explosion.AddComponent<AudioSource>();
 		boom.playOnAwake = true;
@@ -143,14 +126,15 @@ public static class Scenes
 		manager.station.AddComponent<StationControl>();
 		manager.player = player;
 		manager.wormhole = wormhole;
-		manager.complete = complete;
+		manager.complete = Engine.Find("Canvas/Complete");
 		manager.currentLevel = 1;
 		manager.maxLevels = 50;
-		TutorialControl tutorial = levels.AddComponent<TutorialControl>();
-		tutorial.top = MakeText("Canvas/Top");
-		tutorial.bottom = MakeText("Canvas/Bottom");
+		TutorialControl tutorial = manager.gameObject.AddComponent<TutorialControl>();
+		tutorial.top = Make<Text>("Canvas/Top");
+		tutorial.bottom = Make<Text>("Canvas/Bottom");
 		tutorial.filter = Engine.Find("Levels/Filter");
-		tutorial.gameUI = gameUI;
+		tutorial.gameUI = control.gameUI;
+		foreach (GameObject menu in new[] { control.deadMenu, control.pausedMenu, manager.complete }) menu.SetActive(false);
 	}
 
 	static GameObject Prefab(string name, float radius, int sounds) {

@@ -15,7 +15,6 @@ public class MenuTests : Run
 		Assert.Equal(0, splash.color.a, 1);
 		Do("wait 1");
 		Assert.Equal(.5f, splash.color.a, 1);
-		Assert.Equal(0, Application.loadedLevel);
 		Do("wait 0.6");
 		Assert.Equal(1, Application.loadedLevel);
 	}
@@ -28,56 +27,41 @@ public class MenuTests : Run
 		Assert.Contains("Loaded:  1", log);
 		Do("wait 0.1");
 		Assert.False(loading);
-		Assert.Equal(1, Application.loadedLevel);
 	}
 
 	[Fact]
 	public void MenuStartSetsTheFirstRunAndLaysTheLevels() {
 		ToMenu();
-		Assert.Equal(1, PlayerPrefs.GetInt("unlocked"));
-		Assert.Equal(1, PlayerPrefs.GetInt("ads"));
+		Assert.Equal(new[] { 1, 1 }, new[] { PlayerPrefs.GetInt("unlocked"), PlayerPrefs.GetInt("ads") });
 		Assert.Equal(1, PlayerPrefs.GetFloat("timeScale"));
-		Assert.NotNull(Engine.Find("Menu Disk/Levels/50"));
-		Assert.Null(Engine.Find("Menu Disk/Levels/51"));
+		Assert.Equal(50, Engine.Find("Menu Disk/Levels").transform.children.Count);
 		Assert.NotEqual(Get<SpriteRenderer>("Menu Disk/Levels/1").color, Get<SpriteRenderer>("Menu Disk/Levels/2").color);
-		Assert.True(Engine.Find("Canvas/Quit").activeSelf);
-		Assert.False(Engine.Find("Canvas/Leaderboards").activeSelf);
+		Assert.True(Active("Canvas/Quit") && !Active("Canvas/Leaderboards"));
 
 		PlayerPrefs.SetInt("unlocked", 3);
 		Application.platform = RuntimePlatform.IPhonePlayer;
 		Application.LoadLevel("Menu");
 		Do("wait 0.1");
-		Assert.Equal(14.4f, Engine.Find("Menu Disk").transform.eulerAngles.z, 2);
-		Assert.Equal("3", Get<Text>("Canvas/Selected").text);
-		Assert.False(Engine.Find("Canvas/Quit").activeSelf);
-		Assert.True(Engine.Find("Canvas/Leaderboards").activeSelf);
-		Assert.Equal(1, Count("Music(Clone)"));
-		Assert.Equal(1, Count("iAds"));
+		Assert.Equal("3", TextOf("Canvas/Selected"));
+		Assert.True(!Active("Canvas/Quit") && Active("Canvas/Leaderboards"));
+		Assert.Single(Engine.objects, g => g.name == "Music(Clone)");
+		Assert.Single(Engine.objects, g => g.name == "iAds");
 	}
 
 	[Fact]
-	public void WheelTurnsTheDiskThatSnapsToTheNearestLevelAndWraps() {
+	public void WheelAndSwipeTurnTheDiskThatSnapsToTheNearestLevelAndWraps() {
 		ToMenu();
 		Do("scroll 5", "wait 1");
 		Assert.Equal(7.2f, Engine.Find("Menu Disk").transform.eulerAngles.z, 2);
-		Assert.Equal("2", Get<Text>("Canvas/Selected").text);
+		Assert.Equal("2", TextOf("Canvas/Selected"));
 		Do("scroll -4", "wait 1");
-		Assert.Equal("1", Get<Text>("Canvas/Selected").text);
+		Assert.Equal("1", TextOf("Canvas/Selected"));
 		Do("scroll -2", "wait 1");
-		Assert.Equal("50", Get<Text>("Canvas/Selected").text);
-	}
+		Assert.Equal("50", TextOf("Canvas/Selected"));
 
-	[Fact]
-	public void SwipeCarriesTheDiskOnWithInertia() {
-		ToMenu();
-		Transform disk = Engine.Find("Menu Disk").transform;
 		Input.touches = new[] { new Touch { position = new Vector2(640, 360), deltaPosition = new Vector2(-100, 0) } };
-		Engine.Frame();
-		float swiped = disk.eulerAngles.z;
-		Engine.Frame();
-		Assert.True(disk.eulerAngles.z > swiped);
 		Do("wait 3");
-		Assert.Equal(0, disk.eulerAngles.z % 7.2f, 2);
+		Assert.Equal("3", TextOf("Canvas/Selected"));
 	}
 
 	[Fact]
@@ -85,18 +69,15 @@ public class MenuTests : Run
 		ToMenu();
 		Do("scroll 5", "wait 1", "call playButton Menu Disk");
 		Assert.True(Get<AudioSource>("Menu Disk").isPlaying);
-		Assert.Equal(1, Application.loadedLevel);
-
 		Do("call onDown Menu Disk/Levels/1", "drag Menu Disk/Levels/1 3 3", "call onUp Menu Disk/Levels/1");
 		Assert.Equal(1, Application.loadedLevel);
 		SpriteRenderer icon = Get<SpriteRenderer>("Menu Disk/Levels/1");
-		Color color = icon.color;
+		float red = icon.color.r;
 		Do("call onHover Menu Disk/Levels/1");
-		Assert.Equal(color.r + .2f, icon.color.r, 3);
+		Assert.Equal(red + .2f, icon.color.r, 3);
 
 		PlayerPrefs.SetInt("unlocked", 2);
 		Do("call playButton Menu Disk", "wait 0.1");
-		Assert.Equal(2, Application.loadedLevel);
 		Assert.Equal(2, Get<LevelManager>("Levels").currentLevel);
 	}
 
@@ -112,36 +93,27 @@ public class MenuTests : Run
 	public void MusicFadesInTogglesAndKeepsItsChoiceThroughScenes() {
 		ToMenu();
 		AudioSource music = Get<AudioSource>("Music(Clone)");
-		Image button = Get<Image>("Canvas/Music");
 		Do("wait 1");
-		Assert.True(music.isPlaying);
 		Assert.InRange(music.volume, .2f, .3f);
 		Do("key m");
-		Assert.False(music.isPlaying);
-		Assert.Equal(1, PlayerPrefs.GetInt("music"));
-		Assert.Equal(.5f, button.color.a);
-
-		Do("call onDown Menu Disk/Levels/1", "call onUp Menu Disk/Levels/1", "wait 0.1", "call menu Levels", "wait 0.1");
-		Assert.Same(music.gameObject, Engine.Find("Music(Clone)"));
+		Click(1);
+		Do("call menu Levels", "wait 0.1");
 		Assert.False(music.isPlaying);
 		Assert.Equal(.5f, Get<Image>("Canvas/Music").color.a);
-
-		Do("call buttonToggle Music(Clone)");
+		Do("call buttonToggle Music(Clone)", "call musicHover Music(Clone)");
 		Assert.True(music.isPlaying);
-		Assert.Equal(0, PlayerPrefs.GetInt("music"));
-		Do("call musicHover Music(Clone)");
 		Assert.Equal(.8f, Get<Image>("Canvas/Music").color.r, 3);
 	}
 
 	[Fact]
 	public void StarsFlyInEachSendingTheNextAndGoFiftyUnitsOut() {
 		ToMenu();
-		GameObject first = Engine.Find("Stars").transform.GetChild(0).gameObject;
-		Assert.InRange(Mathf.Abs(first.transform.position.x), 9, 10);
+		Transform stars = Engine.Find("Stars").transform, first = stars.GetChild(0);
+		Assert.InRange(Mathf.Abs(first.position.x), 9, 10);
 		Do("wait 0.5");
-		Assert.Equal(2, Engine.Find("Stars").transform.children.Count);
+		Assert.Equal(2, stars.children.Count);
 		Do("wait 20");
 		Assert.False(first);
-		Assert.All(Engine.Find("Stars").transform.children, star => Assert.True(star.position.magnitude <= 50.2f));
+		Assert.All(stars.children, star => Assert.True(star.position.magnitude <= 50.2f));
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -9,7 +10,7 @@ using Xunit;
 // Each test is a new run of the game: the example's scenes, the engine's frames and the player's commands.
 public abstract class Run
 {
-	readonly StringWriter output = new StringWriter();
+	readonly StringWriter output = new();
 
 	protected Run() {
 		Scenes.Register();
@@ -24,8 +25,8 @@ public abstract class Run
 	}
 
 	protected static T Get<T>(string path) => Engine.Find(path).GetComponent<T>();
-
-	protected static int Count(string name) => Engine.objects.Count(g => g.name == name);
+	protected static bool Active(string path) => Engine.Find(path).activeSelf;
+	protected static string TextOf(string path) => Get<Text>(path).text;
 
 	// Frames until the condition holds, at most ten seconds.
 	protected static void Until(Func<bool> condition) {
@@ -40,9 +41,11 @@ public abstract class Run
 		Engine.Start("Splash");
 		ToMenu();
 		PlayerPrefs.SetInt("unlocked", unlocked);
-		Do("call onDown Menu Disk/Levels/" + level, "call onUp Menu Disk/Levels/" + level, "wait 0.1");
+		Click(level);
 		return Get<PlayerControl>("Player");
 	}
+
+	protected static void Click(int level) => Do("call onDown Menu Disk/Levels/" + level, "call onUp Menu Disk/Levels/" + level, "wait 0.1");
 
 	protected static PlayerControl Die(int level) {
 		PlayerControl player = Play(level);

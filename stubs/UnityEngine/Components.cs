@@ -79,7 +79,7 @@ namespace UnityEngine
 	// Game Center's leaderboards: the scores reported to each board, kept for the run.
 	public static class Social
 	{
-		public static readonly Dictionary<string, long> scores = new Dictionary<string, long>();
+		public static readonly Dictionary<string, long> scores = new();
 		public static void ReportScore(long score, string board, Action<bool> callback) {
 			scores[board] = score;
 			callback(true);
