@@ -1,8 +1,6 @@
-// Does Unity's part as host: loads the Splash scene and runs frames, one typed command of the player's a line.
+// Unity's host part: loads Splash, then runs frames by the player's typed commands.
 using System;
 using System.Globalization;
-using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -13,35 +11,34 @@ for (string line; !Engine.quit && (line = Console.ReadLine()) != null; ) Command
 
 public static class Commands
 {
-	static float Number(string word) => float.Parse(word, CultureInfo.InvariantCulture);
-
 	// One act of the player; each but wait and show takes one frame.
 	public static void Do(string line) {
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		if (words.Length < 2) return;
-		string path = string.Join(" ", words.Skip(1));
+		string Path(int first, int last) => string.Join(" ", words[first..^last]);
+		float Number(int fromEnd) => float.Parse(words[^fromEnd], CultureInfo.InvariantCulture);
 		switch (words[0]) {
 			case "wait":
-				Engine.Run(Number(words[1]));
+				Engine.Run(Number(1));
 				return;
 			case "show":
-				Show(path);
+				Show(Path(1, 0));
 				return;
 			case "key":
 			case "button":
 				Input.down.Add(words[1]);
 				break;
 			case "scroll":
-				Input.axes["Mouse ScrollWheel"] = Number(words[1]);
+				Input.axes["Mouse ScrollWheel"] = Number(1);
 				break;
 			case "call":
-				Call(string.Join(" ", words.Skip(2)), words[1]);
+				Call(Path(2, 0), words[1]);
 				break;
 			case "drag":
-				Drag(string.Join(" ", words.Skip(1).SkipLast(2)), new Vector3(Number(words[^2]), Number(words[^1]), 0));
+				Drag(Path(1, 2), new Vector3(Number(2), Number(1), 0));
 				break;
 			case "slide":
-				GameObject.Find(string.Join(" ", words.Skip(1).SkipLast(1))).GetComponent<Slider>().value = Number(words[^1]);
+				GameObject.Find(Path(1, 1)).GetComponent<Slider>().value = Number(1);
 				Call("Player", "onSlide");
 				break;
 			default:
@@ -51,19 +48,11 @@ public static class Commands
 		Engine.Frame();
 	}
 
-	// What a button, event trigger or click does: the public method on the object's scripts.
+	// What a button, event trigger or click does: the method on the object's scripts.
 	static void Call(string path, string method) {
 		GameObject g = GameObject.Find(path);
-		if (!g) {
-			Console.WriteLine("Nothing active at " + path);
-			return;
-		}
-		foreach (MonoBehaviour script in g.GetComponents<MonoBehaviour>())
-			try {
-				script.GetType().GetMethod(method, Type.EmptyTypes)?.Invoke(script, null);
-			} catch (TargetInvocationException e) {
-				Debug.LogError(e.InnerException);
-			}
+		if (g) g.SendMessage(method);
+		else Console.WriteLine("Nothing active at " + path);
 	}
 
 	// Begin, drag and end, as the event system sends them, from the object's place to the point.

@@ -1,5 +1,4 @@
-// The host's part of Unity's saved scenes: each builder makes the objects that the scene holds, with the
-// fields that the Inspector would set, and the prefabs that the scripts clone. Art is a blank placeholder.
+// Unity's saved scenes: each builder makes the scene's objects, Inspector fields and prefabs. Art is blank.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -35,7 +34,7 @@ public static class Scenes
 	}
 
 	static void Menu() {
-		Make<AudioSource>("Menu Disk").length = .5f;
+		Make<AudioSource>("Menu Disk");
 		MenuControl menu = Engine.Find("Menu Disk").AddComponent<MenuControl>();
 		menu.levels = Make("Menu Disk/Levels");
 		menu.maxLevels = 50;
@@ -64,7 +63,6 @@ public static class Scenes
 
 	static void Game() {
 		Make<Camera>("Main Camera").gameObject.tag = "MainCamera";
-		Engine.Find("Main Camera").transform.position = new Vector3(0, 0, -10);
 
 		Image panel = Make<Image>("Canvas/Panel");
 		panel.enabled = false;
@@ -87,7 +85,7 @@ public static class Scenes
 		player.AddComponent<SpriteRenderer>();
 		player.AddComponent<Rigidbody2D>().isKinematic = true;
 		player.AddComponent<Collider2D>().radius = .25f;
-		player.AddComponent<AudioSource>().length = .5f;
+		player.AddComponent<AudioSource>();
 		player.AddComponent<Leaderboards>();
 		PlayerControl control = player.AddComponent<PlayerControl>();
 		control.accel = 3;
@@ -100,23 +98,20 @@ public static class Scenes
 		control.gold = new Sprite { name = "gold" };
 		control.tips = new List<string> { "Drag planets before you launch.", "Black holes pull hard." };
 		Make<SpriteRenderer>("Player/Flame").enabled = false;
-		Engine.Find("Player/Flame").transform.localPosition = new Vector3(0, -.4f, 0);
 		Engine.Find("Player/Flame").AddComponent<FlameControl>().burnOut = 1;
 
 		GameObject wormhole = Make("Wormhole");
 		wormhole.tag = "Finish";
 		wormhole.transform.localScale = new Vector3(.4f, .4f, 1);
 		wormhole.AddComponent<Collider2D>().radius = .5f;
-		wormhole.AddComponent<AudioSource>().length = 1.5f;
+		wormhole.AddComponent<AudioSource>().length = 2.5f;
 		wormhole.AddComponent<ParticleSystem>();
 		Make("Planets");
 
 		LevelManager manager = Make<LevelManager>("Levels");
 		Make("Levels/Filter").transform.position = 100 * Vector3.right;
 		GameObject explosion = Engine.Prefab("Explosion");
-		AudioSource boom = explosion.AddComponent<AudioSource>();
-		boom.playOnAwake = true;
-		boom.length = 1;
+		explosion.AddComponent<AudioSource>().playOnAwake = true;
 		explosion.AddComponent<ParticleSystem>();
 		manager.planet = Body("Planet", PlanetControl.bodyType.Planet, .5f, 1, explosion);
 		manager.asteroid = Body("Asteroid", PlanetControl.bodyType.Asteroid, .3f, 1, explosion);
@@ -142,7 +137,7 @@ public static class Scenes
 		g.tag = "Planet";
 		g.AddComponent<SpriteRenderer>();
 		g.AddComponent<Collider2D>().radius = radius;
-		for (int i = 0; i < sounds; i++) g.AddComponent<AudioSource>().length = .5f;
+		for (int i = 0; i < sounds; i++) g.AddComponent<AudioSource>();
 		return g;
 	}
 

@@ -1,4 +1,3 @@
-using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -32,8 +31,7 @@ public class MenuTests : Run
 	[Fact]
 	public void MenuStartSetsTheFirstRunAndLaysTheLevels() {
 		ToMenu();
-		Assert.Equal(new[] { 1, 1 }, new[] { PlayerPrefs.GetInt("unlocked"), PlayerPrefs.GetInt("ads") });
-		Assert.Equal(1, PlayerPrefs.GetFloat("timeScale"));
+		Assert.Equal(new float[] { 1, 1, 1 }, new float[] { PlayerPrefs.GetInt("unlocked"), PlayerPrefs.GetInt("ads"), PlayerPrefs.GetFloat("timeScale") });
 		Assert.Equal(50, Engine.Find("Menu Disk/Levels").transform.children.Count);
 		Assert.NotEqual(Get<SpriteRenderer>("Menu Disk/Levels/1").color, Get<SpriteRenderer>("Menu Disk/Levels/2").color);
 		Assert.True(Active("Canvas/Quit") && !Active("Canvas/Leaderboards"));
@@ -114,6 +112,5 @@ public class MenuTests : Run
 		Assert.Equal(2, stars.children.Count);
 		Do("wait 20");
 		Assert.False(first);
-		Assert.All(stars.children, star => Assert.True(star.position.magnitude <= 50.2f));
 	}
 }

@@ -1,5 +1,4 @@
-// Stands in for Unity's built-in components, UI, event system, social API and iAd banner:
-// no drawing, no sound output, no network; only the state the game reads and writes.
+// Stands in for Unity's components, UI, event system, social API and iAd banner: state only, no output.
 using System;
 using System.Collections.Generic;
 
@@ -21,10 +20,10 @@ namespace UnityEngine
 		internal float size => radius * Math.Max(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y));
 	}
 
-	// Plays for its clip's length (set by the host), or on and on when it loops.
+	// Plays for its clip's length (1 s unless the host sets it), or on and on when it loops.
 	public class AudioSource : Behaviour
 	{
-		public float volume = 1, length;
+		public float volume = 1, length = 1;
 		public bool loop, playOnAwake;
 		bool playing;
 		float start;
@@ -61,7 +60,6 @@ namespace UnityEngine
 		public Vector2 offsetMin, offsetMax;
 	}
 
-	// Orthographic, looking down z at its own position.
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;

@@ -26,7 +26,7 @@ public static class Engine
 		return g;
 	}
 
-	// A new run: nothing in the scene, time at 0, empty PlayerPrefs, a desktop player.
+	// A new run: an empty scene, time at 0, empty PlayerPrefs, a desktop player.
 	public static void Start(string scene) {
 		objects.Clear();
 		destroys.Clear();
@@ -39,7 +39,6 @@ public static class Engine
 		fixedTime = 0;
 		Random.seed = 0;
 		Application.platform = RuntimePlatform.LinuxPlayer;
-		Cursor.visible = true;
 		quit = false;
 		pendingScene = null;
 		Build(scene);
@@ -49,7 +48,7 @@ public static class Engine
 		for (int i = 0; i < Math.Round(seconds * 60) && !quit; i++) Frame();
 	}
 
-	// One frame of a fixed 1/60 s: Starts, fixed steps with physics, Update, then destroys and a scene load.
+	// A fixed 1/60 s: Starts, fixed steps with physics, Update, then destroys and a scene load.
 	public static void Frame() {
 		EndOfFrame();
 		Time.deltaTime = Time.unscaledDeltaTime * Time.timeScale;
@@ -86,7 +85,7 @@ public static class Engine
 		if (g.inScene) Call(c, "Awake");
 	}
 
-	// Public fields are copied into fresh components; private ones start from their initializers.
+	// Public fields are copied; private ones start from their initializers.
 	internal static GameObject Clone(GameObject original, Transform parent) {
 		GameObject copy = new GameObject(parent is null ? original.name + "(Clone)" : original.name) {
 			tag = original.tag, activeSelf = original.activeSelf
@@ -116,7 +115,7 @@ public static class Engine
 	}
 
 	// Messages are found by name, as Unity does.
-	static void Send(GameObject g, string message, object arg) {
+	internal static void Send(GameObject g, string message, object arg) {
 		foreach (MonoBehaviour b in g.components.OfType<MonoBehaviour>().ToList())
 			if (b.enabled) Call(b, message, arg);
 	}
@@ -157,7 +156,7 @@ public static class Engine
 			}
 	}
 
-	// Due destroys, then a pending scene load: all but the kept roots go, the new scene is built.
+	// Due destroys, then a scene load: all but the kept roots go.
 	static void EndOfFrame() {
 		foreach (var d in destroys.Where(d => d.at <= Time.time).ToList()) {
 			destroys.Remove(d);

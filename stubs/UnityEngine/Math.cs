@@ -7,7 +7,7 @@ public struct Vector2
 {
 	public float x, y;
 	public Vector2(float x, float y) { this.x = x; this.y = y; }
-	public static Vector2 zero => new Vector2(0, 0);
+	public static Vector2 zero => new();
 	public float magnitude => (float)Math.Sqrt(x * x + y * y);
 	public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
 	public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
@@ -21,7 +21,7 @@ public struct Vector3
 {
 	public float x, y, z;
 	public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-	public static Vector3 zero => new Vector3(0, 0, 0);
+	public static Vector3 zero => new();
 	public static Vector3 one => new Vector3(1, 1, 1);
 	public static Vector3 up => new Vector3(0, 1, 0);
 	public static Vector3 right => new Vector3(1, 0, 0);
@@ -52,7 +52,6 @@ public struct Quaternion
 			return new Vector3(0, 0, angle < 0 ? angle + 360 : angle);
 		}
 	}
-	// Normalised lerp, t clamped to 0..1.
 	public static Quaternion Lerp(Quaternion a, Quaternion b, float t) {
 		t = Mathf.Clamp01(t);
 		float z = a.z + (b.z - a.z) * t, w = a.w + (b.w - a.w) * t;
@@ -66,7 +65,7 @@ public struct Color
 	public float r, g, b, a;
 	public Color(float r, float g, float b, float a) { this.r = r; this.g = g; this.b = b; this.a = a; }
 	public static Color white => new Color(1, 1, 1, 1);
-	public static Color clear => new Color(0, 0, 0, 0);
+	public static Color clear => new();
 	public static Color operator +(Color x, Color y) => new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a);
 	public static Color operator -(Color x, Color y) => new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
 	public static bool operator ==(Color x, Color y) {

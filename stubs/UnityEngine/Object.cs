@@ -7,9 +7,8 @@ namespace UnityEngine;
 
 public class Object
 {
-	string objectName;
 	internal bool destroyed;
-	public virtual string name { get => objectName; set => objectName = value; }
+	public virtual string name { get; set; }
 	internal virtual bool alive => !destroyed;
 
 	// A destroyed object equals null and is false, as in Unity.
@@ -19,11 +18,10 @@ public class Object
 
 	public static T Instantiate<T>(T original) where T : Object => (T)(Object)Engine.Clone((GameObject)(Object)original, null);
 	public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
-		T clone = Instantiate(original);
-		Transform t = ((GameObject)(Object)clone).transform;
+		Transform t = Engine.Clone((GameObject)(Object)original, null).transform;
 		t.position = position;
 		t.rotation = rotation;
-		return clone;
+		return (T)(Object)t.gameObject;
 	}
 	public static void Destroy(Object obj, float t = 0) {
 		if (obj is GameObject g) Engine.destroys.Add((g, Time.time + t));
@@ -59,6 +57,7 @@ public class GameObject : Object
 		Engine.Attach(this, c);
 		return c;
 	}
+	public void SendMessage(string methodName) => Engine.Send(this, methodName, null);
 	public static GameObject Find(string name) => Engine.Find(name, false);
 	public static GameObject FindWithTag(string tag) => FindGameObjectsWithTag(tag).FirstOrDefault();
 	public static GameObject[] FindGameObjectsWithTag(string tag) =>
@@ -122,7 +121,6 @@ public class Transform : Component
 	public void Rotate(float x, float y, float z) => angle += z;
 	public Transform GetChild(int index) => children[index];
 
-	// Keeps the world place and turn.
 	public void SetParent(Transform p) {
 		Vector3 pos = position;
 		float turn = worldAngle;
