@@ -12,7 +12,7 @@ public static class Engine
 	internal static readonly List<GameObject> objects = new();
 	internal static readonly List<(GameObject obj, float at)> destroys = new();
 	static readonly Dictionary<string, (int index, Action build)> scenes = new();
-	static readonly HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)>();
+	static readonly HashSet<(Collider2D, Collider2D)> touching = new();
 	internal static string pendingScene;
 	static double fixedTime;
 	public static bool quit;
