@@ -118,10 +118,9 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.EventSystems
 {
-	public interface IEventSystemHandler { }
-	public interface IBeginDragHandler : IEventSystemHandler { void OnBeginDrag(PointerEventData eventData); }
-	public interface IDragHandler : IEventSystemHandler { void OnDrag(PointerEventData eventData); }
-	public interface IEndDragHandler : IEventSystemHandler { void OnEndDrag(PointerEventData eventData); }
+	public interface IBeginDragHandler { void OnBeginDrag(PointerEventData eventData); }
+	public interface IDragHandler { void OnDrag(PointerEventData eventData); }
+	public interface IEndDragHandler { void OnEndDrag(PointerEventData eventData); }
 
 	public class PointerEventData
 	{

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
-public class PlanetControl : MonoBehaviour, IDragHandler, IEventSystemHandler, IBeginDragHandler, IEndDragHandler
+public class PlanetControl : MonoBehaviour, IDragHandler, IBeginDragHandler, IEndDragHandler
 {
 
     private Vector3 deltaPos = Vector3.zero;
