@@ -32,7 +32,7 @@ public class StarControl : MonoBehaviour
 		}
 		
 		//Converting the angle from degrees to radians.
-		angle /= 57.295776f;
+		angle /= Mathf.Rad2Deg;
 		
 		//Using the velocity and angle given, we add a force of that value to the star.
 		this.GetComponent<Rigidbody2D>().AddForce(new Vector2(Mathf.Cos(angle),Mathf.Sin(angle)) * speed * (Random.value / 5 + 0.9f));

@@ -35,8 +35,7 @@ public class PlanetControl : MonoBehaviour, IDragHandler, IBeginDragHandler, IEn
                 accel = player.GetComponent<PlayerControl>().accel * 4 / 3 * Mathf.PI * Mathf.Pow(radius, 3);
                 GetComponent<SpriteRenderer>().sprite = images[Random.Range(0, images.Count)];
                 transform.rotation = Quaternion.Euler(0, 0, Random.value * 360);
-                Vector3 col;
-                col = Random.onUnitSphere;
+                Vector3 col = Random.onUnitSphere;
                 col *= 0.5f;
                 col += Vector3.one / 2;
                 if (((col.x + col.y + col.z) / 3) < (2F / 3))

@@ -13,7 +13,7 @@ public class StationControl : MonoBehaviour
 		transform.SetParent(GameObject.Find("Planets").transform);
 		player = GameObject.Find("Player");
 		secondAudio = GetComponents<AudioSource>()[1];
-		transform.Rotate(0f, 0f, (float) Random.Range(0, 360));
+		transform.Rotate(0f, 0f, Random.Range(0, 360));
 	}
 	
 	void FixedUpdate() {
